@@ -1,0 +1,51 @@
+using Onkruiden.Core.Common.Controls;
+using Onkruiden.Core.Common.Events;
+using Onkruiden.Core.Common.Extensions;
+using Quanonor.Mobile.Common.Controls;
+using Quanonor.Mobile.QApp;
+using Quanonor.Mobile.UI.Pages;
+using Xamarin.Forms;
+
+namespace Onkruiden.Core.Views
+{
+    public class InfoPage : BaseContentPage
+    {
+        public InfoPage(QMainPage mainpage) : base(mainpage, Common.TextResources.LblMenuInformatie)
+        {
+            Thickness myThickness = new Thickness(0);
+
+            // Only Windows device families get 20 units of padding; other platforms use none.
+            if (this.IsInPlatform(DeviceFamily.WindowsMobile, DeviceFamily.Windows))
+            {
+                myThickness = new Thickness(20);
+            }
+
+            Content = new StackLayout
+            {
+                Padding = myThickness,
+                Children =
+                {
+                    new Image
+                    {
+                        Source = "logo_grey.png",
+                        HorizontalOptions = LayoutOptions.CenterAndExpand,
+                        Aspect = Aspect.AspectFit,
+                        WidthRequest = ScreenDimensions.Width/4,
+                    },
+                    new CustomHeader(Common.TextResources.TtlApp, true),
+                    new QLabel(Common.TextResources.LblInformatie),
+                    new QLabel
+                    {
+                        Text = "v" +App.Version + " ",
+                        HorizontalOptions = LayoutOptions.EndAndExpand,
+                        VerticalOptions = LayoutOptions.EndAndExpand,
+                        TextColor = Color.Silver
+                    }
+                }
+            };
+
+            ((MainPage)MainPage).AddMenuOption(this);
+
+        }
+    }
+}

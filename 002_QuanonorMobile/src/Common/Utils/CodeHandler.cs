@@ -1,0 +1,28 @@
+using System;
+
+namespace Quanonor.Mobile.Common.Utils
+{
+    public static class CodeHandler
+    {
+        public static string GenerateCode(int numberOfCharacters)
+        {
+            string characters = "ABCDEFGHJKMNPQRSTUVWXYZ23456789"; //removed i, l, 1, o, 0
+            return GenerateCode(numberOfCharacters, characters);
+        }
+
+        public static string GenerateCode(int numberOfCharacters, string characters)
+        {
+            // A length of zero gives an empty string, and a negative length throws.
+            var code = new char[numberOfCharacters];
+            var randomNum = new Random();
+
+            for (var i = 0; i < code.Length; i++)
+            {
+                // Next returns 0 to Length-1, so the index stays in range; an empty characters
+                // string throws once a code character is needed.
+                code[i] = characters[randomNum.Next(characters.Length)];
+            }
+            return new String(code);
+        }
+    }
+}
