@@ -1,5 +1,4 @@
 using System.Linq;
-using Onkruiden.Core.Common.Exceptions;
 using Onkruiden.Core.Common.Interfaces;
 using Quanonor.Mobile.Data;
 using Xamarin.Forms;

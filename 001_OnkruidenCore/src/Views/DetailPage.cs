@@ -12,6 +12,7 @@ using Onkruiden.Core.Model.Onkruiden;
 using Quanonor.Mobile;
 using Quanonor.Mobile.Common.Controls;
 using Xamarin.Forms;
+using SwipeDirection = Onkruiden.Core.Common.Enums.SwipeDirection;
 
 namespace Onkruiden.Core.Views
 {

@@ -49,7 +49,7 @@ namespace Onkruiden.Core.Views {
                 SeparatorColor = Color.FromRgb(220,220,220)
             };
             // Windows platforms get their own cell type; all others use the select cell.
-            if (IsInPlatform(DeviceFamily.WindowsMobile, DeviceFamily.Windows))
+            if (this.IsInPlatform(DeviceFamily.WindowsMobile, DeviceFamily.Windows))
             {
                 List.ItemTemplate = new DataTemplate(typeof(OnkruidenViewcellUwp));
             } else

@@ -6,18 +6,18 @@ using Onkruiden.Core.Model.Onkruiden;
 using Onkruiden.Core.Queries;
 using Quanonor.Mobile.Common.Controls;
 using Quanonor.Mobile.Common.Extensions;
+using Quanonor.Mobile.UI.Pages;
 using Xamarin.Forms;
 using System.Threading.Tasks;
-using Quanonor.Mobile.Common.Utilities;
-using Quanonor.Mobile.QApp;
+using static Quanonor.Mobile.QApp;
 using Onkruiden.Core.Common;
 using Onkruiden.Core.Common.Extensions;
 
 namespace Onkruiden.Core.Views {
 
 	/// <summary>
-	/// Filter page opened from a list page of type T, which is read from the view stack and told on
-	/// leaving whether any filter changed.
+	/// Filter page opened from a list page of type T, which is told on leaving whether any filter
+	/// changed.
 	/// </summary>
 	public class FilterPage<T> : BaseListPage where T : IOnkruidenListPage {
 
@@ -39,6 +39,11 @@ namespace Onkruiden.Core.Views {
 		public T ParentPage {
 			get;
 			private set;
+		}
+
+		public FilterPage(T parentPage, QMainPage mainpage) : base(mainpage, TextResources.LblZoeken)
+		{
+			ParentPage = parentPage;
 		}
 
 		/// <summary>
@@ -149,8 +154,8 @@ namespace Onkruiden.Core.Views {
 		{
 			base.OnAppearing ();
 
-			// Read from the view stack here, before the background task starts.
-			var parentPage = (T)ViewStack.CurrentPage;
+			// Read here, before the background task starts.
+			var parentPage = ParentPage;
 			List<Onkruid> onkruiden = null;
 			List<Afbeelding> afbeeldingen = null;
 

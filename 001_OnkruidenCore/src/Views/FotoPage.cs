@@ -12,12 +12,10 @@ using Onkruiden.Core.Queries;
 using Quanonor.Mobile.Common.Controls;
 using Quanonor.Mobile.Common.Extensions;
 using Quanonor.Mobile.Common.ListItems;
-using Quanonor.Mobile.Common.UIActions;
 using Quanonor.Mobile.UI.Pages;
-using Quanonor.Mobile.UI.UIActions;
-using SQLite.Net.Async;
 using Xamarin.Forms;
 using DependencyService = Xamarin.Forms.DependencyService;
+using ImageCell = Onkruiden.Core.Common.Viewcells.ImageCell;
 
 #endregion
 
@@ -116,7 +114,7 @@ namespace Onkruiden.Core.Views
                         ItemsSource = itemsSourceLarge,
                         HorizontalOptions = LayoutOptions.FillAndExpand,
                     };
-                    _carousel.PositionSelected += _carousel_PositionSelected;
+                    _carousel.PositionChanged += (sender, e) => _carousel_PositionSelected(sender, new SelectedPositionChangedEventArgs(e.CurrentPosition));
 
 
                     _list = new DragEventListView

@@ -13,7 +13,6 @@ using Quanonor.Mobile.Common.ListItems;
 using Xamarin.Forms;
 using System;
 using Quanonor.Mobile.UI.Pages;
-using Quanonor.Mobile.Common.Viewcells;
 using ImageCell = Onkruiden.Core.Common.Viewcells.ImageCell;
 
 
@@ -127,7 +126,7 @@ namespace Onkruiden.Core.Views
 						HorizontalOptions = LayoutOptions.FillAndExpand,
 					};
 
-					_carousel.PositionSelected += _carousel_PositionSelected;
+					_carousel.PositionChanged += (sender, e) => _carousel_PositionSelected(sender, new SelectedPositionChangedEventArgs(e.CurrentPosition));
 
 					_list = new DragEventListView
 					{

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Onkruiden.Core.Common.Events;
 using Onkruiden.Core.Model.Onkruiden;
 using Quanonor.Mobile.UI.Pages;
 using Xamarin.Forms;

@@ -1,8 +1,7 @@
 using Onkruiden.Core.Common.Controls;
-using Onkruiden.Core.Common.Events;
 using Onkruiden.Core.Common.Extensions;
 using Quanonor.Mobile.Common.Controls;
-using Quanonor.Mobile.QApp;
+using static Quanonor.Mobile.QApp;
 using Quanonor.Mobile.UI.Pages;
 using Xamarin.Forms;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Onkruiden.Core.Common;
 using Onkruiden.Core.Common.Extensions;
 using Onkruiden.Core.Common.Viewcells;
-using Onkruiden.Core.ViewModels;
 using Quanonor.Mobile.Common.Extensions;
 using Quanonor.Mobile.UI.Pages;
 using Xamarin.Forms;

@@ -10,8 +10,7 @@ using Onkruiden.Core.Common.Viewcells;
 using Onkruiden.Core.Model.Onkruiden;
 using Onkruiden.Core.Queries;
 using Quanonor.Mobile.Common.Controls;
-using Quanonor.Mobile.QApp;
-using Quanonor.Mobile.QData.Basestructures;
+using Quanonor.Mobile;
 using Quanonor.Mobile.UI.Pages;
 using Xamarin.Forms;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Onkruiden.Core.Resources.Strings;
 using Xamarin.Forms;
 using Device = Xamarin.Forms.Device;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
-using Onkruiden.Core.Iface;
 using TwinTechs.Controls;
 using Onkruiden.Core.Views;
 using Onkruiden.Core.Common;

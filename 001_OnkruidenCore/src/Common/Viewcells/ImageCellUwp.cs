@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Onkruiden.Core.Iface;
 
 namespace Onkruiden.Core.Common.Viewcells
 {

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Onkruiden.Core.Iface;
 using Quanonor.Mobile.Common.ListItems;
 
 namespace Onkruiden.Core.Common.Viewcells

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Xamarin.Forms;
-using Onkruiden.Core.Iface;
 using TwinTechs.Controls;
 
 namespace Onkruiden.Core.Common.Viewcells

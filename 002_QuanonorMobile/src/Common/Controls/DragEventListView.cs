@@ -1,7 +1,6 @@
 #region Using references
 
 using System;
-using Quanonor.Mobile.Common.Items;
 using Quanonor.Mobile.Common.ListItems;
 using Quanonor.Mobile.Common.Utils;
 using Xamarin.Forms;

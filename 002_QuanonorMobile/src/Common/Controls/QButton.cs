@@ -1,5 +1,4 @@
 using System;
-using Quanonor.Mobile.Common.Items;
 using Xamarin.Forms;
 
 namespace Quanonor.Mobile.Common.Controls

@@ -1,6 +1,5 @@
 using System;
-using SQLite.Net;
-using SQLite.Net.Interop;
+using SQLite;
 using Xamarin.Forms;
 
 namespace Quanonor.Mobile.Common.Data

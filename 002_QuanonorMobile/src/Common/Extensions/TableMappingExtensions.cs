@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using SQLite.Net;
+using SQLite;
 
 namespace Quanonor.Mobile.Common.Extensions
 {

@@ -1,6 +1,7 @@
 #region Using references
 
 using System;
+using Quanonor.Mobile.Common.Utils;
 using Xamarin.Forms;
 
 #endregion
@@ -21,6 +22,11 @@ namespace Quanonor.Mobile.UI.Pages
                 error = "(500) Internal Server Error";
             }
             return error;
+        }
+
+        public virtual void HandleException(Exception ex)
+        {
+            ErrorHandler.HandleException("Error", GetErrorMessage(ex), "OK", this);
         }
 
         public new string Title

@@ -1,0 +1,7 @@
+namespace Quanonor.Mobile.Common.Controls
+{
+    public interface IControl
+    {
+        object Tag { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Quanonor.Mobile.Common.Enums
+{
+    public enum ButtonState
+    {
+        Primary
+    }
+}

@@ -1,0 +1,6 @@
+namespace Quanonor.Mobile.Common.Enums
+{
+    public enum Omgeving
+    {
+    }
+}

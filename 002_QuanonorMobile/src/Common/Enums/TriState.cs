@@ -1,0 +1,9 @@
+namespace Quanonor.Mobile.Common.Enums
+{
+    public enum TriState
+    {
+        Checked,
+        Unchecked,
+        Indeterminate
+    }
+}

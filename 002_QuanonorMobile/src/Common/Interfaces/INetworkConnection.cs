@@ -1,0 +1,8 @@
+namespace Quanonor.Mobile.Common.Interfaces
+{
+    public interface INetworkConnection
+    {
+        void CheckNetworkConnection();
+        bool IsConnected { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quanonor.Mobile.Common.Interfaces
+{
+    public interface ISqliteHelper
+    {
+        bool DatabaseExists(string databasename);
+        void MakeDatase(string databasename);
+        void UpdateTables(string databasename);
+    }
+}

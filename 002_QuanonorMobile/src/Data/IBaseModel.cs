@@ -1,0 +1,7 @@
+namespace Quanonor.Mobile.Data
+{
+    public interface IBaseModel
+    {
+        int Id { get; set; }
+    }
+}
