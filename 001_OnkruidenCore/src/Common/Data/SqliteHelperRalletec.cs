@@ -20,8 +20,7 @@ namespace Onkruiden.Core.Common.Data
 
         private static string GetPath(string databaseName)
         {
-            var folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            Directory.CreateDirectory(folder);
+            var folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
             return Path.Combine(folder, databaseName);
         }
 
