@@ -92,6 +92,7 @@ namespace PhonePlatform
             try
             {
                 _screen.Execute(command.Trim());
+                RunUntilIdle();
             }
             catch (Exception ex)
             {

@@ -201,6 +201,7 @@ namespace PhonePlatform
                 {
                     _scrolledTo.AddOrUpdate(list, ((ITemplatedItemsListScrollToRequestedEventArgs)args).Item);
                 };
+                list.IsPlatformEnabled = true;
             }
             _scrolledTo.TryGetValue(list, out var scrollTarget);
             if (list is DragEventListView dragList)
@@ -342,10 +343,11 @@ namespace PhonePlatform
             var words = command.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             var verb = words.Length > 0 ? words[0].ToLowerInvariant() : "";
             var rest = words.Length > 1 ? words[1] : "";
-            if (Alerts.TryDequeue(out var alert))
+            if (Alerts.TryPeek(out var alert))
             {
                 if (verb != "ok" && verb != "cancel")
                     throw new InvalidOperationException("answer the alert with ok or cancel");
+                Alerts.TryDequeue(out _);
                 alert.SetResult(verb == "ok" && alert.Accept != null);
                 return;
             }

@@ -37,8 +37,7 @@ namespace Onkruiden.Core.Queries
         }
 
         /// <summary>
-        /// The Id comes from GetId. Once a row exists, InsertOrReplace writes over the row with the
-        /// lowest Id.
+        /// The Id comes from GetId, so every score gets a new row.
         /// </summary>
         public static async Task InsertScore(int score)
         {

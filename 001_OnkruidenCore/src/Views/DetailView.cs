@@ -64,7 +64,7 @@ namespace Onkruiden.Core.Views
                     vstack.Children.Add(new QLabel() { Text = tekst != null ? tekst.Text : string.Empty });
                     vstack.Children.Add(new CustomHeader(TextResources.LblGewassen));
                     vstack.Children.Add(new QLabel() { Text = Onkruid.Gewassen });
-                    vstack.Children.Add(new CustomHeader(TextResources.LblGewassen));
+                    vstack.Children.Add(new CustomHeader(TextResources.LblHerkenning));
                     vstack.Children.Add(new QLabel() { Text = Onkruid.Herkenning });
                     scrollview.Content = vstack;
                     Content = scrollview;

@@ -294,6 +294,7 @@ namespace Onkruiden.Core.Views
                     Icon = "foto_details.png",
                     Command = new Command(() =>
                     {
+                        Navigation.PushAsync(new DetailPage<FotoPage>(this, CurrentOnkruid, _onkruiden));
                     })
                 });
             }

@@ -291,6 +291,7 @@ namespace Onkruiden.Core.Views
 					Icon = (FileImageSource)"foto_details.png",
 					Command = new Command(() => 
 					{
+						Navigation.PushAsync(new DetailPage<FotoPageUwp>(this, CurrentOnkruid, _onkruiden));
 					})
 				});
 			}

@@ -307,11 +307,11 @@ namespace Onkruiden.Core.Views
         /// The score is stored before the statistics are read, so the average and play count
         /// include this round. The start page is rebuilt so it shows them on return.
         /// </summary>
-        void EndGame()
+        async void EndGame()
         {
             try
             {
-                ScoreQueryHelper.InsertScore(_score);
+                await ScoreQueryHelper.InsertScore(_score);
                 var gemiddeldeScore = Math.Round((double) ScoreQueryHelper.GetGemiddeldeScore());
                 var amountPlayed = ScoreQueryHelper.AmountPlayed();
                 _quizPage.SetContent();

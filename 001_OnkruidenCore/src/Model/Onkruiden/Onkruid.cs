@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Quanonor.Mobile.Data;
 using SQLite;
 using Onkruiden.Core.Model.Data;
@@ -48,7 +49,7 @@ namespace Onkruiden.Core.Model.Onkruiden
 
         /// <summary>
         /// Read from the favourites table; setting it stores or deletes the weed's row before it
-        /// returns.
+        /// returns, off the main thread so that the helper's await cannot wait for it.
         /// </summary>
         [Ignore]
         public bool IsFavoriet
@@ -59,11 +60,12 @@ namespace Onkruiden.Core.Model.Onkruiden
                 var favoriet = FavorietQueryHelper.GetOneByOnkruidId(this.Id);
                 if (value && favoriet == null)
                 {
-                    FavorietQueryHelper.InsertOrReplace(new Favoriet { Id = QueryHelperRalletec.GetId<Favoriet>(), OnkruidId = this.Id }).Wait();
+                    var nieuw = new Favoriet { Id = QueryHelperRalletec.GetId<Favoriet>(), OnkruidId = this.Id };
+                    Task.Run(() => FavorietQueryHelper.InsertOrReplace(nieuw)).Wait();
                 }
                 else if (!value && favoriet != null)
                 {
-                    FavorietQueryHelper.Delete(favoriet).Wait();
+                    Task.Run(() => FavorietQueryHelper.Delete(favoriet)).Wait();
                 }
                 OnPropertyChanged();
             }
