@@ -47,6 +47,7 @@ namespace PhonePlatform
             SynchronizationContext.SetSynchronizationContext(new MainThreadContext(Current));
             Device.PlatformServices = Current;
             Device.SetIdiom(TargetIdiom.Phone);
+            Device.Info = new ScreenInfo(settings);
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.Register<IDeviceHelper, DeviceHelper>();
             DependencyService.Register<ISoundPlayer, SoundPlayer>();
@@ -62,8 +63,8 @@ namespace PhonePlatform
         /// </summary>
         public void Run(Func<Task<Application>> start, TextReader input)
         {
-            var app = Load(start);
-            Output.Write(_screen.Render(app));
+            Load(start);
+            Output.Write(Execute("show"));
             string line;
             while (!Closed && (line = input.ReadLine()) != null)
             {
@@ -72,7 +73,7 @@ namespace PhonePlatform
             }
         }
 
-        public Application Load(Func<Task<Application>> start)
+        public void Load(Func<Task<Application>> start)
         {
             var task = start();
             while (!task.IsCompleted)
@@ -80,7 +81,6 @@ namespace PhonePlatform
             var app = task.Result;
             Application.Current = app;
             RunUntilIdle();
-            return app;
         }
 
         /// <summary>
@@ -93,12 +93,13 @@ namespace PhonePlatform
             {
                 _screen.Execute(command.Trim());
                 RunUntilIdle();
+                return Closed ? "(app closed)" + Environment.NewLine : _screen.Render(Application.Current);
             }
             catch (Exception ex)
             {
                 Report("unhandled: " + ex.GetBaseException().Message);
+                return Closed ? "(app closed)" + Environment.NewLine : _screen.Render(Application.Current);
             }
-            return Closed ? "(app closed)" + Environment.NewLine : _screen.Render(Application.Current);
         }
 
         public void Report(string line)
@@ -284,6 +285,18 @@ namespace PhonePlatform
                 if (_enabled)
                     _phone.Post(Tick);
             }
+        }
+
+        class ScreenInfo : DeviceInfo
+        {
+            public ScreenInfo(Settings settings)
+            {
+                ScaledScreenSize = new Size(settings.ScreenWidth, settings.ScreenHeight);
+            }
+
+            public override Size PixelScreenSize => ScaledScreenSize;
+            public override Size ScaledScreenSize { get; }
+            public override double ScalingFactor => 1;
         }
 
         class SystemResources : ISystemResourcesProvider

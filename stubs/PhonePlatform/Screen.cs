@@ -75,6 +75,7 @@ namespace PhonePlatform
                 }
             }
             var leaf = path.Last();
+            Enable(leaf);
             leaf.Layout(new Rectangle(0, 0, _phone.Settings.ScreenWidth, _phone.Settings.ScreenHeight));
             if (path.SequenceEqual(_inView))
                 return false;
@@ -84,6 +85,14 @@ namespace PhonePlatform
                 shown.SendAppearing();
             _inView = path;
             return true;
+        }
+
+        static void Enable(Element element)
+        {
+            if (element is VisualElement visual)
+                visual.IsPlatformEnabled = true;
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                Enable(child);
         }
 
         void ShowPage(Page page)
