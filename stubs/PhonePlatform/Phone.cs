@@ -23,6 +23,7 @@ namespace PhonePlatform
         readonly SemaphoreSlim _posted = new SemaphoreSlim(0);
         readonly Thread _mainThread;
         readonly Screen _screen;
+        readonly int _busyAtStart;
 
         public static Phone Current { get; private set; }
         public Settings Settings { get; }
@@ -35,6 +36,7 @@ namespace PhonePlatform
             Output = output;
             _mainThread = Thread.CurrentThread;
             _screen = new Screen(this);
+            _busyAtStart = BusyThreads();
         }
 
         /// <summary>
@@ -43,6 +45,8 @@ namespace PhonePlatform
         /// </summary>
         public static Phone Start(Settings settings, TextWriter output)
         {
+            if (Current != null)
+                MessagingCenter.Unsubscribe<Page, AlertArguments>(Current, Page.AlertSignalName);
             Current = new Phone(settings, output);
             SynchronizationContext.SetSynchronizationContext(new MainThreadContext(Current));
             Device.PlatformServices = Current;
@@ -81,6 +85,7 @@ namespace PhonePlatform
             var app = task.Result;
             Application.Current = app;
             RunUntilIdle();
+            _screen.Render(app);
         }
 
         /// <summary>
@@ -136,11 +141,19 @@ namespace PhonePlatform
             }
         }
 
-        static bool BackgroundBusy()
+        /// <summary>
+        /// Background work is busy beyond what the host that started the phone was already doing.
+        /// </summary>
+        bool BackgroundBusy()
+        {
+            return ThreadPool.PendingWorkItemCount > 0 || BusyThreads() > _busyAtStart;
+        }
+
+        static int BusyThreads()
         {
             ThreadPool.GetMaxThreads(out var max, out _);
             ThreadPool.GetAvailableThreads(out var available, out _);
-            return ThreadPool.PendingWorkItemCount > 0 || max - available > 0;
+            return max - available;
         }
 
         public void Post(Action action)
@@ -211,7 +224,7 @@ namespace PhonePlatform
 
         public void OpenUriAction(Uri uri)
         {
-            Report("open " + uri);
+            Report("open " + uri.OriginalString);
         }
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)

@@ -121,12 +121,12 @@ namespace PhonePlatform
 
         void ShowView(View view, int indent)
         {
-            if (view == null || !view.IsVisible || view.Opacity <= 0)
+            if (view == null || !view.IsVisible || view.Opacity <= 0 || view.HeightRequest == 0)
                 return;
-            var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+            var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
             Action<string> tapped = null;
-            if (tap != null)
-                tapped = _ => tap.SendTapped(view);
+            if (taps.Any())
+                tapped = _ => taps.ForEach(tap => tap.SendTapped(view));
             switch (view)
             {
                 case Label label:
@@ -141,6 +141,9 @@ namespace PhonePlatform
                     break;
                 case Entry entry:
                     Act(indent, "entry: \"" + entry.Text + "\" (" + entry.Placeholder + ")", text => entry.Text = text);
+                    break;
+                case Switch toggle:
+                    Act(indent, "switch: " + (toggle.IsToggled ? "on" : "off"), _ => toggle.IsToggled = !toggle.IsToggled);
                     break;
                 case Image image:
                     ShowImage(image, indent, tapped);
