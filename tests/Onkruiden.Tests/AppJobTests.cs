@@ -166,18 +166,21 @@ namespace Onkruiden.Tests
             for (var round = 0; round < 3; round++)
             {
                 var first = 3 + round * 22;
-                Assert.Equal(4, Regex.Matches(screens[first], "button: .* #EC922D").Count);
+                var names = Regex.Matches(screens[first], "button: (.*) #EC922D").Select(m => m.Groups[1].Value);
+                Assert.Equal(4, names.Distinct().Count());
                 var answers = Enumerable.Range(0, 10).Select(q => screens[first + 1 + 2 * q]).ToList();
                 Assert.All(answers, a => Assert.Contains(" green", a));
                 Assert.All(answers, a => Assert.Matches("image: thumbs(up|down).png", a));
                 scores[round] = 10 * answers.Count(a => !a.Contains(" red"));
                 Assert.Contains("~ sound: " + (answers[0].Contains(" red") ? "wrong" : "right"), answers[0]);
                 Assert.Contains("Uw score is " + scores[round] + ".", screens[first + 20]);
+                Assert.Contains("ok: Opnieuw", screens[first + 20]);
             }
             var last = screens.Last();
             Assert.Contains("label: Aantal keer gespeeld: 3", last);
             Assert.Matches("label: Hoogste score\\n.*label: " + scores.Max() + "\\n", last);
             Assert.Matches("label: Gemiddelde score\\n.*label: " + System.Convert.ToInt32(scores.Average()) + "\\n", last);
+            Assert.Contains("label: Aantal keer gespeeld: 3", session.Run(platform, "tap open menu", "tap Quiz")[2]);
         }
 
         [Fact]
