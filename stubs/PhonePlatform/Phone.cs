@@ -50,7 +50,8 @@ namespace PhonePlatform
             Current = new Phone(settings, output);
             SynchronizationContext.SetSynchronizationContext(new MainThreadContext(Current));
             Device.PlatformServices = Current;
-            Device.SetIdiom(TargetIdiom.Phone);
+            var phone = settings.Platform != Device.UWP || settings.DeviceFamily == "Windows.Mobile";
+            Device.SetIdiom(phone ? TargetIdiom.Phone : TargetIdiom.Desktop);
             Device.Info = new ScreenInfo(settings);
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.Register<IDeviceHelper, DeviceHelper>();

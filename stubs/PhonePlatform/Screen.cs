@@ -69,6 +69,11 @@ namespace PhonePlatform
                 switch (page)
                 {
                     case NavigationPage navigation: page = navigation.CurrentPage; break;
+                    case MasterDetailPage masterDetail when IsSplit(masterDetail):
+                        path.Add(masterDetail.Master);
+                        Enable(masterDetail.Master);
+                        page = masterDetail.Detail;
+                        break;
                     case MasterDetailPage masterDetail: page = masterDetail.IsPresented ? masterDetail.Master : masterDetail.Detail; break;
                     case CarouselPage carousel: page = carousel.CurrentPage; break;
                     default: page = null; break;
@@ -87,6 +92,15 @@ namespace PhonePlatform
             return true;
         }
 
+        /// <summary>
+        /// Beyond a phone the menu stands beside the detail page, as a split view.
+        /// </summary>
+        static bool IsSplit(MasterDetailPage masterDetail)
+        {
+            return masterDetail.MasterBehavior == MasterBehavior.Split
+                || masterDetail.MasterBehavior == MasterBehavior.Default && Device.Idiom != TargetIdiom.Phone;
+        }
+
         static void Enable(Element element)
         {
             if (element is VisualElement visual)
@@ -103,7 +117,7 @@ namespace PhonePlatform
                     if (navigation.Navigation.NavigationStack.Count > 1)
                         Act(0, "up (back arrow)", _ => navigation.PopAsync());
                     break;
-                case MasterDetailPage masterDetail:
+                case MasterDetailPage masterDetail when !IsSplit(masterDetail):
                     Act(0, masterDetail.IsPresented ? "close menu" : "open menu", _ => masterDetail.IsPresented = !masterDetail.IsPresented);
                     break;
                 case CarouselPage carousel:
