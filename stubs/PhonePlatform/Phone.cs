@@ -99,13 +99,12 @@ namespace PhonePlatform
             {
                 _screen.Execute(command.Trim());
                 RunUntilIdle();
-                return Closed ? "(app closed)" + Environment.NewLine : _screen.Render(Application.Current);
             }
             catch (Exception ex)
             {
                 Report("unhandled: " + ex.GetBaseException().Message);
-                return Closed ? "(app closed)" + Environment.NewLine : _screen.Render(Application.Current);
             }
+            return Closed ? "(app closed)" + Environment.NewLine : _screen.Render(Application.Current);
         }
 
         public void Report(string line)
