@@ -190,6 +190,7 @@ namespace PhonePlatform
         void ShowImage(Image image, int indent, Action<string> tapped)
         {
             var caption = "image: " + Describe(image.Source);
+            var gestured = false;
             if (image.Scale != 1 || image.TranslationX != 0 || image.TranslationY != 0)
                 caption += string.Format(CultureInfo.InvariantCulture, " zoomed {0:0.##}x, moved {1:0.#},{2:0.#}", image.Scale, image.TranslationX, image.TranslationY);
             if (image.GestureRecognizers.OfType<PinchGestureRecognizer>().FirstOrDefault() is IPinchGestureController pinch)
@@ -202,6 +203,7 @@ namespace PhonePlatform
                     pinch.SendPinchEnded(image);
                 });
                 caption = "same image";
+                gestured = true;
             }
             if (image.GestureRecognizers.OfType<PanGestureRecognizer>().FirstOrDefault() is IPanGestureController pan)
             {
@@ -212,9 +214,9 @@ namespace PhonePlatform
                     pan.SendPan(image, xy[0], xy[1], 1);
                     pan.SendPanCompleted(image, 1);
                 });
-                return;
+                gestured = true;
             }
-            if (caption != "same image")
+            if (!gestured)
                 Show(indent, caption, tapped);
         }
 
