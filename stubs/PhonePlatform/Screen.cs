@@ -315,18 +315,27 @@ namespace PhonePlatform
             }
         }
 
-        static string Describe(ImageSource source)
+        string Describe(ImageSource source)
         {
             switch (source)
             {
                 case null: return "no image";
                 case FileImageSource file: return file.File;
                 case StreamImageSource stream:
-                    using (var data = stream.Stream(CancellationToken.None).Result)
-                    using (var copy = new MemoryStream())
+                    try
                     {
-                        data.CopyTo(copy);
-                        return "picture of " + copy.Length + " bytes";
+                        using (var data = stream.Stream(CancellationToken.None).Result)
+                        using (var copy = new MemoryStream())
+                        {
+                            data.CopyTo(copy);
+                            return "picture of " + copy.Length + " bytes";
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        // As a renderer does: the failed image is logged and shown as none.
+                        _phone.Report("image failed to load: " + e.GetBaseException().Message);
+                        return "image that failed to load";
                     }
                 default: return source.ToString();
             }
@@ -371,7 +380,7 @@ namespace PhonePlatform
             var words = command.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             var verb = words.Length > 0 ? words[0].ToLowerInvariant() : "";
             var rest = words.Length > 1 ? words[1] : "";
-            if (Alerts.TryPeek(out var alert))
+            if (verb != "" && verb != "show" && Alerts.TryPeek(out var alert))
             {
                 if (verb != "ok" && verb != "cancel")
                     throw new InvalidOperationException("answer the alert with ok or cancel");

@@ -111,7 +111,7 @@ namespace Onkruiden.Tests
             }, false);
             var changed = new List<int>();
             tabs.TabChanged += (s, e) => changed.Add(e.Index);
-            var expand = new QExpandView { Text = "Meer", Content = new Label { Text = "inhoud" } };
+            var expand = new QExpandView { Text = "Meer", Content = new Label { Text = "inhoud" }, DropdownHeight = 120 };
             var screen = new OnScreen(PageWith(tabs, expand));
 
             var first = screen.Do("show");
@@ -130,7 +130,9 @@ namespace Onkruiden.Tests
             Assert.DoesNotContain("inhoud", screen.Do("show"));
             Assert.Contains("label: inhoud", screen.Do("tap label: Meer"));
             Assert.True(expand.Expanded);
+            Assert.Equal(120, expand.Content.HeightRequest);
             Assert.DoesNotContain("inhoud", screen.Do("tap label: Meer"));
+            Assert.Equal(0, expand.Content.HeightRequest);
         }
 
         [Fact]
@@ -171,6 +173,10 @@ namespace Onkruiden.Tests
             Assert.False(entry.IsValid);
             entry.Text = null;
             Assert.False(entry.IsValid);
+            entry.Text = "";
+            Assert.False(entry.IsValid);
+            entry.MinValue = 0;
+            Assert.True(entry.IsValid);
             entry.Text = "tien";
             Assert.Throws<FormatException>(() => entry.IsValid);
         }

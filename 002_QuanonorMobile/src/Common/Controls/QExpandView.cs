@@ -108,7 +108,7 @@ namespace Quanonor.Mobile.Common.Controls
                 // The last child is the content wrapper while content is set; without content this
                 // would resize the header row.
                 _mainStack.Children.Last().HeightRequest = d;
-            }, Expanded ? DropdownHeight : 0, 250);
+            }, Expanded ? 0 : DropdownHeight, Expanded ? DropdownHeight : 0);
             animation.Commit(_mainStack.Children.Last(), "bar", length: 250);
             _content.IsVisible = Expanded;
         }

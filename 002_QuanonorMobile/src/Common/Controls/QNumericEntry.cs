@@ -16,7 +16,7 @@ namespace Quanonor.Mobile.Common.Controls
         {
             get
             {
-                var value = Convert.ToDouble(Text);
+                var value = Convert.ToDouble(string.IsNullOrEmpty(Text) ? null : Text);
                 // Each bound is inclusive and skipped when null, so with Min 1 and Max 10 both 1
                 // and 10 are valid.
                 if (MinValue != null && value < (double)MinValue
