@@ -380,7 +380,9 @@ namespace PhonePlatform
             var words = command.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             var verb = words.Length > 0 ? words[0].ToLowerInvariant() : "";
             var rest = words.Length > 1 ? words[1] : "";
-            if (verb != "" && verb != "show" && Alerts.TryPeek(out var alert))
+            if (verb == "" || verb == "show")
+                return;
+            if (Alerts.TryPeek(out var alert))
             {
                 if (verb != "ok" && verb != "cancel")
                     throw new InvalidOperationException("answer the alert with ok or cancel");
@@ -390,9 +392,6 @@ namespace PhonePlatform
             }
             switch (verb)
             {
-                case "":
-                case "show":
-                    return;
                 case "quit":
                     _phone.Close();
                     return;
