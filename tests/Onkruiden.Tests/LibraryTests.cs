@@ -55,6 +55,8 @@ namespace Onkruiden.Tests
             screen.Do("tap maybe.png");
             Assert.Equal(TriState.Checked, tristate.State);
             Assert.False(tristate.Checked);
+            tristate.SetState(TriState.Indeterminate);
+            Assert.Equal(TriState.Indeterminate, tristate.State);
             screen.Do("tap no.png");
             Assert.True(binary.Checked);
             binary.SetValue(TristateBox.CheckedProperty, false);
@@ -215,8 +217,8 @@ namespace Onkruiden.Tests
         }
 
         [Theory]
-        [InlineData("Android", "~ open geo:0,0?q=Dorpsstraat%2B1%2C1234%2BAB%2BEde%2BNederland")]
-        [InlineData("iOS", "~ open http://maps.apple.com/?q=Dorpsstraat%2B1%2C1234%2BAB%2BEde%2BNederland")]
+        [InlineData("Android", "~ open geo:0,0?q=Dorpsstraat+1,1234+AB+Ede+Nederland")]
+        [InlineData("iOS", "~ open http://maps.apple.com/?q=Dorpsstraat+1,1234+AB+Ede+Nederland")]
         public void MapsOpenTheAddress(string platform, string opened)
         {
             var address = new Address { Straat = "Dorpsstraat", Huisnummer = "1", PostCode = "1234 AB", Plaats = "Ede", Land = "Nederland" };

@@ -22,9 +22,8 @@ namespace Quanonor.Mobile.Common.Controls
 
         public static void Navigate(Address adres)
         {
-            // The joined string is encoded a second time, so "Main+St" becomes "Main%2BSt" and the
-            // separators become "%2B" and "%2C".
-            var combinedAddress = WebUtility.UrlEncode(GetAddressParameters(adres));
+            // The parts are already encoded, so the joined string goes into the URI as it is.
+            var combinedAddress = GetAddressParameters(adres);
 
             switch (Device.OS)
             {
@@ -79,9 +78,9 @@ namespace Quanonor.Mobile.Common.Controls
         public string Address { get; protected set; }
         public QMapsButton(Address adres, string icon)
         {
-            // The value is stored already encoded and passed straight to Navigate(string), which
+            // The value holds the encoded parts and is passed straight to Navigate(string), which
             // matches what Navigate(Address) sends.
-            Address = WebUtility.UrlEncode(GetAddressParameters(adres));
+            Address = GetAddressParameters(adres);
 
                 var tapGestureRecognizer = new TapGestureRecognizer();
                 tapGestureRecognizer.Tapped += (sender, args) => MapsUtils.Navigate(Address);
@@ -90,8 +89,8 @@ namespace Quanonor.Mobile.Common.Controls
             Source = (FileImageSource)icon;
             WidthRequest = 32;
             HeightRequest = 32;
-            // The button is hidden only when the encoded address is null or empty.
-            IsVisible = !string.IsNullOrEmpty(Address);
+            // The button is hidden when the address holds nothing but its separators.
+            IsVisible = !string.IsNullOrEmpty(Address?.Trim('+', ','));
         }
     }
 }

@@ -45,8 +45,8 @@ namespace Quanonor.Mobile.Common.Controls
             get { return _showButtons; }
             set
             {
-                // Hides every tab button and shows only the current one when true; the backing
-                // field is not updated.
+                // Hides every tab button and shows only the current one when true.
+                _showButtons = value;
                 foreach (var b in _tabs) b.IsVisible = false;
                 _tabs.ElementAt(CurrentTabIndex).IsVisible = value;
             }

@@ -171,6 +171,8 @@ namespace Quanonor.Mobile.Common.Controls
                 case TriState.Indeterminate:
                     {
                         Checked = false;
+                        // The Checked setter marks the box Unchecked, so the state is set again.
+                        State = state;
                         Source = _indeterminateImage;
                         break;
                     }
