@@ -135,9 +135,16 @@ namespace PhonePlatform
 
         void ShowView(View view, int indent)
         {
-            if (view == null || !view.IsVisible || view.Opacity <= 0 || view.HeightRequest == 0)
+            if (view == null || !view.IsVisible || view.HeightRequest == 0)
                 return;
             var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
+            if (view.Opacity <= 0)
+            {
+                // A faded-out view shows nothing, but the phone still passes it the taps it gets.
+                if (!taps.Any())
+                    return;
+                Line(indent, "(faded out)");
+            }
             Action<string> tapped = null;
             if (taps.Any())
                 tapped = _ => taps.ForEach(tap => tap.SendTapped(view));

@@ -78,12 +78,13 @@ namespace Onkruiden.Tests
         [Fact]
         public void FilterWithBothGroupsOffAndANameSearch()
         {
-            var screens = new AppSession().Run("Android", "tap open menu", "tap Foto's", "tap Zoeken", "tap 7", "tap 10", "tap Herstellen", "type search kl", "tap up");
+            var screens = new AppSession().Run("Android", "tap open menu", "tap Foto's", "tap Zoeken", "tap 7", "tap 10", "tap Herstellen", "type search kl", "tap up", "tap Zoeken", "tap 10", "type search k");
 
             Assert.Contains("label: Selectie: geen onkruiden, alle groeistadia (0 onkruiden, 0 foto's)", screens[5]);
             Assert.Contains("(2 onkruiden, 4 foto's)", screens[7]);
             Assert.Contains("swipe carousel: 1 of 4", screens[8]);
             Assert.Contains("label:  Klaproos (Kiemplant)", screens[8]);
+            Assert.Contains("label: Selectie: Breedbladig, alle groeistadia (2 onkruiden, 4 foto's)", screens[11]);
         }
 
         [Fact]
@@ -100,8 +101,9 @@ namespace Onkruiden.Tests
             Assert.Contains("toolbar: Verwijder favoriet (foto_favs.png)", screens[5]);
             Assert.Contains("row: (scrolled to) picture of 132 bytes | Kweek | isfav.png", screens[6]);
 
-            var restarted = session.Run("Android", "tap open menu", "tap Onkruiden");
+            var restarted = session.Run("Android", "tap open menu", "tap Onkruiden", "tap Kleefkruid", "swipe pages 2");
             Assert.Contains("Kweek | isfav.png", restarted[2]);
+            Assert.Contains("toolbar: Verwijder favoriet", restarted[4]);
         }
 
         [Fact]
@@ -156,7 +158,7 @@ namespace Onkruiden.Tests
             {
                 commands.Add("tap Start de quiz");
                 for (var question = 0; question < 10; question++)
-                    commands.AddRange(new[] { "tap button", "tap arrowRight" });
+                    commands.AddRange(new[] { "tap arrowRight", "tap button", "tap arrowRight" });
                 commands.Add("cancel");
             }
             var screens = session.Run(platform, commands.ToArray());
@@ -165,16 +167,16 @@ namespace Onkruiden.Tests
             var scores = new int[3];
             for (var round = 0; round < 3; round++)
             {
-                var first = 3 + round * 22;
+                var first = 3 + round * 32;
                 var names = Regex.Matches(screens[first], "button: (.*) #EC922D").Select(m => m.Groups[1].Value);
                 Assert.Equal(4, names.Distinct().Count());
-                var answers = Enumerable.Range(0, 10).Select(q => screens[first + 1 + 2 * q]).ToList();
+                var answers = Enumerable.Range(0, 10).Select(q => screens[first + 2 + 3 * q]).ToList();
                 Assert.All(answers, a => Assert.Contains(" green", a));
                 Assert.All(answers, a => Assert.Matches("image: thumbs(up|down).png", a));
                 scores[round] = 10 * answers.Count(a => !a.Contains(" red"));
                 Assert.Contains("~ sound: " + (answers[0].Contains(" red") ? "wrong" : "right"), answers[0]);
-                Assert.Contains("Uw score is " + scores[round] + ".", screens[first + 20]);
-                Assert.Contains("ok: Opnieuw", screens[first + 20]);
+                Assert.Contains("Uw score is " + scores[round] + ".", screens[first + 30]);
+                Assert.Contains("ok: Opnieuw", screens[first + 30]);
             }
             var last = screens.Last();
             Assert.Contains("label: Aantal keer gespeeld: 3", last);

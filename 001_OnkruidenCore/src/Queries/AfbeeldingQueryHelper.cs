@@ -13,7 +13,7 @@ namespace Onkruiden.Core.Queries
     public static class AfbeeldingQueryHelper
     {
         /// <summary>
-        /// The filter compares the argument with OnkruidId. It returns the first match, or null
+        /// The filter compares the argument with the image id. It returns the match, or null
         /// when there is none.
         /// </summary>
         public static Afbeelding GetOneByIdWithAfbeelding(int afbeeldingId)
@@ -22,7 +22,7 @@ namespace Onkruiden.Core.Queries
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .Table<Afbeelding>()
-                .Where(a => a.OnkruidId == afbeeldingId)
+                .Where(a => a.Id == afbeeldingId)
                 .FirstOrDefaultAsync().Result;
 
             return afbeelding;

@@ -18,9 +18,6 @@ namespace System
         /// <param name="array">The array.</param>
         public static void Shuffle<T>(this T[] array)
         {
-            // A fresh generator is made on each call, so the shared field keeps only the latest
-            // one.
-            rng = new Random();
             int n = array.Length;
             // Arrays of length 0 or 1 are left untouched.
             while (n > 1)

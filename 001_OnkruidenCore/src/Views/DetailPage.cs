@@ -26,7 +26,7 @@ namespace Onkruiden.Core.Views
         private readonly List<Onkruid> _onkruiden;
         private Onkruid _onkruid;
         public readonly T ParentPage;
-        private readonly bool _pageLoaded;
+        private bool _pageLoaded;
         public DetailView<T> CurrentView { get { return (DetailView<T>)CurrentPage.Content; } }
 
         /// <summary>
@@ -142,6 +142,8 @@ namespace Onkruiden.Core.Views
                 // three pages.
                 MoveToIndex(richting);
                 Title = CurrentPage.Title;
+                // The weed in view now, for the favourite button, before the pages are moved.
+                _onkruid = _onkruiden.ElementAt(_currentIndex);
                 SetToolBarItems();
             }
             catch (Exception ex)
@@ -162,8 +164,8 @@ namespace Onkruiden.Core.Views
         }
 
         /// <summary>
-        /// On Windows the pages are built synchronously. Elsewhere they are built on a background
-        /// task and the children are swapped on the main thread.
+        /// On Windows the pages are built synchronously. Elsewhere they are built on the main thread
+        /// once this change is handled, and the children are swapped after that.
         /// </summary>
         protected void MoveToIndex(SwipeDirection direction)
         {
@@ -180,7 +182,7 @@ namespace Onkruiden.Core.Views
                 return;
             }
             //op Android waren er problemen met het tussentijds wisselen van de views waardoor het anders lijkt te gaan.
-            Task.Run(() =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 DoMoveToIndex(direction, out previous, out next, out current, out isNotFirst, out isNotLast);
                 Device.BeginInvokeOnMainThread(() =>
@@ -229,12 +231,14 @@ namespace Onkruiden.Core.Views
                 switch (direction)
                 {
                     // None replaces all three slots and explicitly centres on the new current
-                    // page.
+                    // page; as in the constructor, OnCurrentPageChanged ignores these changes.
                     case SwipeDirection.None:
+                        _pageLoaded = false;
                         Children[0] = previous;
                         Children[1] = current;
                         CurrentPage = current;
                         Children[2] = next;
+                        _pageLoaded = true;
                         break;
                     case SwipeDirection.Left:
                         // Left: the new previous goes in front and the old next is dropped, so the

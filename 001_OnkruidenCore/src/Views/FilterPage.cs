@@ -199,25 +199,9 @@ namespace Onkruiden.Core.Views {
 							// string.
 							App.Voorkeur.SearchText = (args.NewTextValue ?? string.Empty).ToLower();
 
-							int onkruidenCount = AllOnkruiden.Count;
-							int afbeeldingenCount = AllAfbeeldingen.Count;
-
-							// With empty text the totals of all loaded weeds and images are shown;
-							// otherwise the counts come from the name match over the loaded lists.
-							if(!string.IsNullOrEmpty(args.NewTextValue))
-							{
-								onkruiden = AllOnkruiden.Where (o => o.Naam.ToLower ().StartsWith (args.NewTextValue.ToLower())).ToList ();
-								onkruidenCount = onkruiden.Count;
-								afbeeldingen = AllAfbeeldingen.Where(a => onkruiden.Select(o => o.Id).Contains (a.OnkruidId)).ToList();
-								afbeeldingenCount = afbeeldingen.Count;
-							} else {
-								onkruiden = AllOnkruiden;
-								afbeeldingen = AllAfbeeldingen;
-							}
-
-							App.Voorkeur.OnkruidenCount = onkruidenCount;
-							App.Voorkeur.AfbeeldingenCount = afbeeldingenCount;
-							App.Voorkeur.Update ();
+							// The counts come from the whole filter: the name match together with the
+							// group and stage switches.
+							SetFilterValues();
 
 							FilterText = GetFilterText ();
 							_updated = true;

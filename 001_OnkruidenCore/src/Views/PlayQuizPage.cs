@@ -85,15 +85,15 @@ namespace Onkruiden.Core.Views
         {
             try
             {
-                // Every arrow tap also blocks the answer buttons. StartNextQuestion enables them
-                // again when it runs.
-                DisableButtons();
                 // The arrow stays inert until an answer has been given, even though it can be
                 // tapped while faded out.
                 if (!_nextButtonEnabled)
                 {
                     return;
                 }
+                // An arrow tap that moves on also blocks the answer buttons. StartNextQuestion
+                // enables them again when it runs.
+                DisableButtons();
 
                 if (_goToNext)
                 {

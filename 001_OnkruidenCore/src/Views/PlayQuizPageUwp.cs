@@ -90,13 +90,13 @@ namespace Onkruiden.Core.Views
         {
             try
             {
-                // Answer buttons stay blocked until StartNextQuestion enables them again for the
-                // new question.
-                DisableButtons();
                 // The arrow only works after an answer has been given. StartNextQuestion clears
                 // this flag and ButtonOnClicked sets it.
                 if(!_nextButtonEnabled)
                     return;
+                // Answer buttons stay blocked until StartNextQuestion enables them again for the
+                // new question.
+                DisableButtons();
                 if (_goToNext)
                 {
                     if (_answeredRight)
