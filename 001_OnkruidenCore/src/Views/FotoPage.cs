@@ -83,7 +83,9 @@ namespace Onkruiden.Core.Views
             // are still null.
             Task.Run(() =>
             {
-                _itemsSource = new ObservableCollection<BaseListItem>();
+                // Filled here and handed to the page on the main thread, so the handlers never
+                // see a list that is still being filled.
+                var itemsSource = new ObservableCollection<BaseListItem>();
                 var itemsSourceLarge = new ObservableCollection<AfbeeldingListItem>();
                 List<Afbeelding> issues;
                 // The filtered images come from this call. The plant list is then replaced by the
@@ -98,11 +100,12 @@ namespace Onkruiden.Core.Views
                     // Both collections are filled in the same order, so an index in the thumbnail
                     // list equals the carousel position. The selection handlers rely on this.
                     itemsSourceLarge.Add(AfbeeldingListItem.Create(onkruid, a, false));
-                    _itemsSource.Add(AfbeeldingListItem.Create(onkruid, a, true));
+                    itemsSource.Add(AfbeeldingListItem.Create(onkruid, a, true));
                 });
 
                 Device.BeginInvokeOnMainThread(() =>
                 {
+                    _itemsSource = itemsSource;
                     _carousel = new CarouselView
                     {
                         ItemTemplate = new DataTemplate(() =>
@@ -344,8 +347,9 @@ namespace Onkruiden.Core.Views
                     imageCell.Reset();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                HandleException(ex);
             }
         }
 
@@ -370,8 +374,9 @@ namespace Onkruiden.Core.Views
                     imageCell.Reset();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                HandleException(ex);
             }
         }
 

@@ -91,7 +91,9 @@ namespace Onkruiden.Core.Views
 			FastCells = new List<ImageCell>();
 			Task.Run(() =>
 			{
-				_itemsSource = new ObservableCollection<BaseListItem>();
+				// Filled here and handed to the page on the main thread, so the handlers never see
+				// a list that is still being filled.
+				var itemsSource = new ObservableCollection<BaseListItem>();
 				var itemsSourceLarge = new ObservableCollection<AfbeeldingListItem>();
 
 				List<Afbeelding> imgs;
@@ -107,13 +109,14 @@ namespace Onkruiden.Core.Views
 					// position and a list index point to the same photo. SelectItem and both
 					// selection handlers depend on that.
 					itemsSourceLarge.Add(AfbeeldingListItem.Create(p, a, false));
-					_itemsSource.Add(AfbeeldingListItem.Create(p, a, true));
+					itemsSource.Add(AfbeeldingListItem.Create(p, a, true));
 				});
 
 				// The data is loaded on a worker thread, but the controls are created on the main
 				// thread because they become page content.
 				Device.BeginInvokeOnMainThread(() =>
 				{
+					_itemsSource = itemsSource;
 					_carousel = new CarouselView
 					{
 						ItemTemplate = new DataTemplate(() =>
@@ -393,8 +396,9 @@ namespace Onkruiden.Core.Views
 
 				FastCells.ForEach(c => c.Reset());
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				HandleException(ex);
 			}
 		}
 
@@ -408,9 +412,11 @@ namespace Onkruiden.Core.Views
 				foreach (var i in _itemsSource)
 				{
 					i.Selected = false;
+					(i as ListItem).BackgroundColorUwp = Color.Transparent;
 				}
 
 				item.Selected = true;
+				(item as ListItem).BackgroundColorUwp = Color.FromRgb(236, 146, 45);
 				_list.ScrollTo(item, ScrollToPosition.Center, true);
 
 				var admob = (AfbeeldingListItem)item;
@@ -418,8 +424,9 @@ namespace Onkruiden.Core.Views
 
 				FastCells.ForEach(c => c.Reset());
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				HandleException(ex);
 			}
 		}
 

@@ -33,6 +33,7 @@ namespace Onkruiden.Core.Views
         public List<Onkruid> Onkruiden;
         private string _filterText;
         private QLabel _filterLabel;
+        private readonly object _loading = new object();
 
         public OnkruidenPage(QMainPage mainpage) : this(mainpage, TextResources.TtlSelectie)
         {
@@ -119,7 +120,8 @@ namespace Onkruiden.Core.Views
 
         protected void ResetContent()
         {
-            Task.Run(() => LoadPage());
+            // One load at a time, so a second load cannot fill the fields the first is filling.
+            Task.Run(() => { lock (_loading) LoadPage(); });
         }
 
         private string GetFilterText()
