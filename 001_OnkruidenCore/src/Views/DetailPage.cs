@@ -231,7 +231,8 @@ namespace Onkruiden.Core.Views
                 switch (direction)
                 {
                     // None replaces all three slots and explicitly centres on the new current
-                    // page; as in the constructor, OnCurrentPageChanged ignores these changes.
+                    // page; as in the constructor, OnCurrentPageChanged ignores these changes, so
+                    // the title is set here.
                     case SwipeDirection.None:
                         _pageLoaded = false;
                         Children[0] = previous;
@@ -239,6 +240,7 @@ namespace Onkruiden.Core.Views
                         CurrentPage = current;
                         Children[2] = next;
                         _pageLoaded = true;
+                        Title = current.Title;
                         break;
                     case SwipeDirection.Left:
                         // Left: the new previous goes in front and the old next is dropped, so the
