@@ -45,28 +45,28 @@ namespace Onkruiden.Core.Views
                 // index and title wrong.
                 _currentIndex = onkruiden.IndexOf(onkruid);
 
-                var page = new ContentPage();
+                var previousPage = new ContentPage();
 
                 // On the first weed the left slot stays an empty ContentPage, so the window always
                 // has three children.
                 if (_currentIndex > 0)
                 {
                     var vorige = onkruiden.ElementAt(_currentIndex - 1);
-                    page.Title = _currentIndex + " / " + onkruiden.Count;
-                    page.Content = new DetailView<T>(vorige, this);
+                    previousPage.Title = _currentIndex + " / " + onkruiden.Count;
+                    previousPage.Content = new DetailView<T>(vorige, this);
                 }
-                Children.Add(page);
+                Children.Add(previousPage);
                 Children.Add(new ContentPage { Content = new DetailView<T>(onkruid, this), Title = (_currentIndex + 1) + " / " + onkruiden.Count });
 
-                var page1 = new ContentPage();
+                var nextPage = new ContentPage();
 
                 if ((_currentIndex + 1) < _onkruiden.Count)
                 {
                     var next = onkruiden.ElementAt(_currentIndex + 1);
-                    page1.Title = (_currentIndex + 2) + " / " + onkruiden.Count;
-                    page1.Content = new DetailView<T>(next, this);
+                    nextPage.Title = (_currentIndex + 2) + " / " + onkruiden.Count;
+                    nextPage.Content = new DetailView<T>(next, this);
                 }
-                Children.Add(page1);
+                Children.Add(nextPage);
                 // Centre on the middle page. _pageLoaded is still false here, so
                 // OnCurrentPageChanged ignores this change.
                 CurrentPage = Children[1];

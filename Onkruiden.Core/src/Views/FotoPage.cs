@@ -87,13 +87,13 @@ namespace Onkruiden.Core.Views
                 // see a list that is still being filled.
                 var itemsSource = new ObservableCollection<BaseListItem>();
                 var itemsSourceLarge = new ObservableCollection<AfbeeldingListItem>();
-                List<Afbeelding> issues;
+                List<Afbeelding> afbeeldingen;
                 // The filtered images come from this call. The plant list is then replaced by the
                 // full set so that each image's OnkruidId can be looked up.
-                FilterPage<FotoPage>.GetFilteredDataSet(this, out _onkruiden, out issues);
+                FilterPage<FotoPage>.GetFilteredDataSet(this, out _onkruiden, out afbeeldingen);
                 _onkruiden = OnkruidQueryHelper.GetAll();
 
-                issues.ForEach(a =>
+                afbeeldingen.ForEach(a =>
                 {
                     // Single throws if an image's OnkruidId matches no plant, or more than one.
                     var onkruid = _onkruiden.Single(o => o.Id == a.OnkruidId);

@@ -104,12 +104,12 @@ namespace Onkruiden.Core.Views
 					// Single requires exactly one plant per image id. Since _onkruiden holds every
 					// plant, each image's OnkruidId must match one of them, or this throws inside
 					// the background task.
-					var p = _onkruiden.Single(o => o.Id == a.OnkruidId);
+					var onkruid = _onkruiden.Single(o => o.Id == a.OnkruidId);
 					// Both collections get one item per image in the same order, so a carousel
 					// position and a list index point to the same photo. SelectItem and both
 					// selection handlers depend on that.
-					itemsSourceLarge.Add(AfbeeldingListItem.Create(p, a, false));
-					itemsSource.Add(AfbeeldingListItem.Create(p, a, true));
+					itemsSourceLarge.Add(AfbeeldingListItem.Create(onkruid, a, false));
+					itemsSource.Add(AfbeeldingListItem.Create(onkruid, a, true));
 				});
 
 				// The data is loaded on a worker thread, but the controls are created on the main
@@ -321,27 +321,27 @@ namespace Onkruiden.Core.Views
 
 		public void SelectItem(Onkruid onkruid)
 		{
-			var admob = ((IEnumerable)_list.ItemsSource)
+			var listItem = ((IEnumerable)_list.ItemsSource)
 				.Cast<AfbeeldingListItem>()
 				.First(l => l.Onkruid.Id == onkruid.Id);
 
-			_list.ScrollTo(admob, ScrollToPosition.Center, true);
+			_list.ScrollTo(listItem, ScrollToPosition.Center, true);
 			// The index in the list is also the carousel position, because both collections were
 			// filled in the same order.
-			_carousel.Position = _list.ItemsSource.IndexOf(admob);
+			_carousel.Position = _list.ItemsSource.IndexOf(listItem);
 
-			SetCurrentOnkruid(onkruid, admob.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
+			SetCurrentOnkruid(onkruid, listItem.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
 			// The handler is called directly so that list selection and highlighting follow as if
 			// the user had swiped.
-			_carousel_PositionSelected(_carousel, new SelectedPositionChangedEventArgs(_list.ItemsSource.IndexOf(admob)));
+			_carousel_PositionSelected(_carousel, new SelectedPositionChangedEventArgs(_list.ItemsSource.IndexOf(listItem)));
 		}
 
 		public void ResetFavoriteDisplay(int id, bool isFavoriet)
 		{
-			foreach (var admob in _itemsSource.Cast<AfbeeldingListItem>().Where(o => o.Onkruid.Id == id))
+			foreach (var listItem in _itemsSource.Cast<AfbeeldingListItem>().Where(o => o.Onkruid.Id == id))
 			{
-				admob.IsFavoriet = isFavoriet;
-				admob.Onkruid.IsFavoriet = isFavoriet;
+				listItem.IsFavoriet = isFavoriet;
+				listItem.Onkruid.IsFavoriet = isFavoriet;
 			}
 
 			// The plant must be present in the full list, or Single throws.
@@ -391,8 +391,8 @@ namespace Onkruiden.Core.Views
 				_list.ScrollTo(e.Item, ScrollToPosition.Center, true);
 				_carousel.Position = _list.ItemsSource.IndexOf(e.Item);
 
-				var admob = (AfbeeldingListItem)e.Item;
-				SetCurrentOnkruid(admob.Onkruid, admob.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
+				var listItem = (AfbeeldingListItem)e.Item;
+				SetCurrentOnkruid(listItem.Onkruid, listItem.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
 
 				FastCells.ForEach(c => c.Reset());
 			}
@@ -419,8 +419,8 @@ namespace Onkruiden.Core.Views
 				(item as ListItem).BackgroundColorUwp = Color.FromRgb(236, 146, 45);
 				_list.ScrollTo(item, ScrollToPosition.Center, true);
 
-				var admob = (AfbeeldingListItem)item;
-				SetCurrentOnkruid(admob.Onkruid, admob.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
+				var listItem = (AfbeeldingListItem)item;
+				SetCurrentOnkruid(listItem.Onkruid, listItem.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
 
 				FastCells.ForEach(c => c.Reset());
 			}

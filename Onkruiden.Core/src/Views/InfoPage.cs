@@ -11,17 +11,17 @@ namespace Onkruiden.Core.Views
     {
         public InfoPage(QMainPage mainpage) : base(mainpage, Common.TextResources.LblMenuInformatie)
         {
-            Thickness myThickness = new Thickness(0);
+            Thickness padding = new Thickness(0);
 
             // Only Windows device families get 20 units of padding; other platforms use none.
             if (this.IsInPlatform(DeviceFamily.WindowsMobile, DeviceFamily.Windows))
             {
-                myThickness = new Thickness(20);
+                padding = new Thickness(20);
             }
 
             Content = new StackLayout
             {
-                Padding = myThickness,
+                Padding = padding,
                 Children =
                 {
                     new Image

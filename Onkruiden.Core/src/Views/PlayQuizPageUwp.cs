@@ -278,17 +278,16 @@ namespace Onkruiden.Core.Views
                     Constraint.Constant((QApp.ScreenDimensions.Height/4) - 32));
             }
 
-            var stackLayout2 = new StackLayout();
-            stackLayout2.Children.Add(_button1);
-            stackLayout2.Children.Add(_button2);
-            stackLayout2.Children.Add(_button3);
-            stackLayout2.Children.Add(_button4);
-            stackLayout2.Spacing = 1;
-            var grid = stackLayout2;
+            var buttonStack = new StackLayout();
+            buttonStack.Children.Add(_button1);
+            buttonStack.Children.Add(_button2);
+            buttonStack.Children.Add(_button3);
+            buttonStack.Children.Add(_button4);
+            buttonStack.Spacing = 1;
 
             if (this.IsWindowsMobilePlatform())
             {
-                layout.Children.Add(grid,
+                layout.Children.Add(buttonStack,
                     Constraint.Constant(0),
                     Constraint.RelativeToParent(p => p.Width - 72),
                     Constraint.RelativeToParent(p => p.Width),
@@ -296,7 +295,7 @@ namespace Onkruiden.Core.Views
             }
             else
             {
-                layout.Children.Add(grid,
+                layout.Children.Add(buttonStack,
                     Constraint.Constant(0),
                     Constraint.Constant(QApp.ScreenDimensions.Height/2),
                     Constraint.RelativeToParent(p => p.Width),

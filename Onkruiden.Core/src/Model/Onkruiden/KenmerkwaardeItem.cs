@@ -18,12 +18,12 @@ namespace Onkruiden.Core.Model.Onkruiden
         /// Maps to the KWE_ID column, which links this item to a KenmerkWaarde.
         /// </summary>
         [Column("KWE_ID")]
-        public int KenmerkwaardId { get; set; }
+        public int KenmerkwaardeId { get; set; }
 
         /// <summary>
         /// Both navigation properties are fetched lazily by id and cached in their backing fields.
         /// </summary>
         public Onkruid Onkruid { get { return _onkruid ?? (_onkruid = OnkruidQueryHelper.GetOneById(this.OnkruidId)); } }
-        public KenmerkWaarde Kenmerkwaarde { get { return _kenmerkwaarde ?? (_kenmerkwaarde = KenmerkwaardeQueryHelper.GetOneById(this.KenmerkwaardId)); } }
+        public KenmerkWaarde Kenmerkwaarde { get { return _kenmerkwaarde ?? (_kenmerkwaarde = KenmerkwaardeQueryHelper.GetOneById(this.KenmerkwaardeId)); } }
     }
 }
