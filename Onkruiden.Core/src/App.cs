@@ -90,12 +90,11 @@ namespace Onkruiden.Core
         }
 
         /// <summary>
-        /// Requires Init to have run, since Instance is cast to Application and would be null
-        /// otherwise.
+        /// Requires Init to have run, since Instance would be null otherwise.
         /// </summary>
         public static void Reset()
         {
-            ((Application)Instance).MainPage = GetMainPage();
+            Instance.MainPage = GetMainPage();
         }
 
         /// <summary>

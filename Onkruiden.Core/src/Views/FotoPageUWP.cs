@@ -2,7 +2,6 @@ using Onkruiden.Core.Common;
 using Quanonor.Mobile.Common.Extensions;
 using Onkruiden.Core.Queries;
 using System.Linq;
-using System.Collections;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Onkruiden.Core.Model.Onkruiden;
@@ -265,14 +264,14 @@ namespace Onkruiden.Core.Views
 				ToolbarItems.Add(new ToolbarItem 
 				{
 					Text = CurrentOnkruid.IsFavoriet ? TextResources.BtnVerwijderFavoriet : TextResources.BtnMaakFavoriet,
-					Icon = (FileImageSource)favoriteImage,
+					Icon = favoriteImage,
 					Command = new Command(() => 
 					{
 						// Toggling the shared plant object and each matching list item keeps every
 						// photo of this plant in step.
 						CurrentOnkruid.IsFavoriet = !CurrentOnkruid.IsFavoriet;
 
-						((IEnumerable)_itemsSource)
+						_itemsSource
 							.Cast<AfbeeldingListItem>()
 							.Where(o => o.Onkruid.Id == CurrentOnkruid.Id)
 							.ForEach(o =>
@@ -291,7 +290,7 @@ namespace Onkruiden.Core.Views
 				ToolbarItems.Add(new ToolbarItem 
 				{
 					Text = TextResources.LblDetails,
-					Icon = (FileImageSource)"foto_details.png",
+					Icon = "foto_details.png",
 					Command = new Command(() => 
 					{
 						Navigation.PushAsync(new DetailPage<FotoPageUwp>(this, CurrentOnkruid, _onkruiden));
@@ -302,7 +301,7 @@ namespace Onkruiden.Core.Views
 			ToolbarItems.Add(new ToolbarItem 
 			{
 				Text = TextResources.LblZoeken,
-				Icon = (FileImageSource)"filter.png",
+				Icon = "filter.png",
 				Command = new Command(() => 
 				{
 					Navigation.PushAsync(new FilterPage<FotoPageUwp>(this, MainPage));
@@ -321,7 +320,7 @@ namespace Onkruiden.Core.Views
 
 		public void SelectItem(Onkruid onkruid)
 		{
-			var listItem = ((IEnumerable)_list.ItemsSource)
+			var listItem = _list.ItemsSource
 				.Cast<AfbeeldingListItem>()
 				.First(l => l.Onkruid.Id == onkruid.Id);
 

@@ -103,7 +103,7 @@ namespace Onkruiden.Core.Views
             var currentPage = (MainPage) _mainpage;
             if (_listView != null)
             {
-                currentPage.SetActiveMenuItem(_listView, ((IEnumerable<MenuListItem>)_listView.ItemsSource).ElementAt(index), false);    
+                currentPage.SetActiveMenuItem(_listView, _listView.ItemsSource.ElementAt(index), false);    
             }
 
             // An index outside 0 to 4 leaves page null, and that null is still handed to

@@ -452,7 +452,7 @@ namespace Onkruiden.Core.Views
             ToolbarItems.Add(new ToolbarItem
             {
                 Text = TextResources.LblSound,
-                Icon = (FileImageSource)icon,
+                Icon = icon,
                 Command = new Command(() =>
                 {
                     App.Voorkeur.SoundEnabled = !App.Voorkeur.SoundEnabled;

@@ -59,7 +59,7 @@ namespace Quanonor.Mobile.Common.Controls
         {
             // Computed on each read from the current items, so it reflects later toggles without
             // caching.
-            get { return ItemsSource.Cast<T>().Where(i => i.Selected); }
+            get { return ItemsSource.Where(i => i.Selected); }
         }
     }
 }

@@ -19,9 +19,9 @@ namespace Quanonor.Mobile.Common.Controls
                 var value = Convert.ToDouble(string.IsNullOrEmpty(Text) ? null : Text);
                 // Each bound is inclusive and skipped when null, so with Min 1 and Max 10 both 1
                 // and 10 are valid.
-                if (MinValue != null && value < (double)MinValue
+                if (MinValue != null && value < MinValue
                     ||
-                    MaxValue != null && value > (double)MaxValue)
+                    MaxValue != null && value > MaxValue)
                 {
                     return false;
                 }
