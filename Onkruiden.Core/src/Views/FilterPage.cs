@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using static Quanonor.Mobile.QApp;
 using Onkruiden.Core.Common;
 using Onkruiden.Core.Common.Extensions;
+using Onkruiden.Core.Common.Domain;
 
 namespace Onkruiden.Core.Views {
 
@@ -139,9 +140,9 @@ namespace Onkruiden.Core.Views {
 			// none, otherwise only images of the matching type code are kept.
 			if ((!App.Voorkeur.Kiemplant || !App.Voorkeur.Volwassen)) {
 				if (App.Voorkeur.Kiemplant && !App.Voorkeur.Volwassen) {
-					afbeeldingen = afbeeldingen.Where (a => a.AfbeeldingType.ToUpper () == "KI").ToList ();
+					afbeeldingen = afbeeldingen.Where (a => a.AfbeeldingType.ToUpper () == AfbeeldingType.KI).ToList ();
 				} else if (!App.Voorkeur.Kiemplant && App.Voorkeur.Volwassen) {
-					afbeeldingen = afbeeldingen.Where (a => a.AfbeeldingType.ToUpper () == "VO").ToList ();
+					afbeeldingen = afbeeldingen.Where (a => a.AfbeeldingType.ToUpper () == AfbeeldingType.VO).ToList ();
 				} else {
 					afbeeldingen = new List<Afbeelding> ();
 				}

@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Onkruiden.Core.Common;
+using Onkruiden.Core.Common.Domain;
 using Onkruiden.Core.Common.Viewcells;
 using Onkruiden.Core.Model.Onkruiden;
 using Onkruiden.Core.Queries;
@@ -339,8 +340,8 @@ namespace Onkruiden.Core.Views
                 // The carousel follows the list through the shared index.
                 _carousel.Position = _list.ItemsSource.IndexOf(e.Item);
                 var item = ((AfbeeldingListItem)e.Item);
-                // Images of type "KI" get the seedling note after the name.
-                SetCurrentOnkruid(item.Onkruid, item.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
+                // Seedling (KI) images get the seedling note after the name.
+                SetCurrentOnkruid(item.Onkruid, item.Afbeelding.AfbeeldingType == AfbeeldingType.KI ? TextResources.LblKiemplant : string.Empty);
 
                 foreach (var imageCell in FastCells)
                 {
@@ -367,7 +368,7 @@ namespace Onkruiden.Core.Views
                 beeld.Selected = true;
                 _list.ScrollTo(beeld, ScrollToPosition.MakeVisible, true);
                 var item = ((AfbeeldingListItem)beeld);
-                SetCurrentOnkruid(item.Onkruid, item.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
+                SetCurrentOnkruid(item.Onkruid, item.Afbeelding.AfbeeldingType == AfbeeldingType.KI ? TextResources.LblKiemplant : string.Empty);
 
                 foreach (var imageCell in FastCells)
                 {
@@ -386,7 +387,7 @@ namespace Onkruiden.Core.Views
             var listItem = _list.ItemsSource.Cast<AfbeeldingListItem>().First(l => l.Onkruid.Id == onkruid.Id);
             _list.ScrollTo(listItem, ScrollToPosition.MakeVisible, true);
             _carousel.Position = _list.ItemsSource.IndexOf(listItem);
-            SetCurrentOnkruid(onkruid, listItem.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
+            SetCurrentOnkruid(onkruid, listItem.Afbeelding.AfbeeldingType == AfbeeldingType.KI ? TextResources.LblKiemplant : string.Empty);
             // The handler is called directly, so the thumbnail highlight and cell reset follow
             // even when the position itself does not change.
             _carousel_PositionSelected(_carousel, new SelectedPositionChangedEventArgs(_list.ItemsSource.IndexOf(listItem)));

@@ -1,4 +1,5 @@
 using Onkruiden.Core.Common;
+using Onkruiden.Core.Common.Domain;
 using Quanonor.Mobile.Common.Extensions;
 using Onkruiden.Core.Queries;
 using System.Linq;
@@ -329,7 +330,7 @@ namespace Onkruiden.Core.Views
 			// filled in the same order.
 			_carousel.Position = _list.ItemsSource.IndexOf(listItem);
 
-			SetCurrentOnkruid(onkruid, listItem.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
+			SetCurrentOnkruid(onkruid, listItem.Afbeelding.AfbeeldingType == AfbeeldingType.KI ? TextResources.LblKiemplant : string.Empty);
 			// The handler is called directly so that list selection and highlighting follow as if
 			// the user had swiped.
 			_carousel_PositionSelected(_carousel, new SelectedPositionChangedEventArgs(_list.ItemsSource.IndexOf(listItem)));
@@ -385,13 +386,13 @@ namespace Onkruiden.Core.Views
 				}
 
 				e.Item.Selected = true;
-				(e.Item as ListItem).BackgroundColorUwp = Color.FromRgb(236, 146, 45);
+				(e.Item as ListItem).BackgroundColorUwp = Constants.OrangeColor;
 
 				_list.ScrollTo(e.Item, ScrollToPosition.Center, true);
 				_carousel.Position = _list.ItemsSource.IndexOf(e.Item);
 
 				var listItem = (AfbeeldingListItem)e.Item;
-				SetCurrentOnkruid(listItem.Onkruid, listItem.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
+				SetCurrentOnkruid(listItem.Onkruid, listItem.Afbeelding.AfbeeldingType == AfbeeldingType.KI ? TextResources.LblKiemplant : string.Empty);
 
 				FastCells.ForEach(c => c.Reset());
 			}
@@ -415,11 +416,11 @@ namespace Onkruiden.Core.Views
 				}
 
 				item.Selected = true;
-				(item as ListItem).BackgroundColorUwp = Color.FromRgb(236, 146, 45);
+				(item as ListItem).BackgroundColorUwp = Constants.OrangeColor;
 				_list.ScrollTo(item, ScrollToPosition.Center, true);
 
 				var listItem = (AfbeeldingListItem)item;
-				SetCurrentOnkruid(listItem.Onkruid, listItem.Afbeelding.AfbeeldingType == "KI" ? TextResources.LblKiemplant : string.Empty);
+				SetCurrentOnkruid(listItem.Onkruid, listItem.Afbeelding.AfbeeldingType == AfbeeldingType.KI ? TextResources.LblKiemplant : string.Empty);
 
 				FastCells.ForEach(c => c.Reset());
 			}

@@ -62,7 +62,7 @@ namespace Onkruiden.Core.Views
 
             // Windows keeps the menu open after a selection, while other platforms close it.
             IsPresented = this.IsWindowsPlatform();
-            if (this.IsInPlatform(default(DeviceFamily)) && listItem.Text == TextResources.LblMenuOnkruiden)
+            if (this.IsInPlatform(DeviceFamily.Android) && listItem.Text == TextResources.LblMenuOnkruiden)
             {
                 Title = TextResources.TtlSelectie;
             }

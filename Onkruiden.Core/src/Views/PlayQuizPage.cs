@@ -224,7 +224,7 @@ namespace Onkruiden.Core.Views
 
             // Centred vertically on the image area, assuming a 64-unit icon (32 either side).
             mainrellayout.Children.Add(_thumb,
-                Constraint.Constant(32 + 0),
+                Constraint.Constant(32),
                 Constraint.Constant(QApp.ScreenDimensions.Width / 2 - 32),
                 null,
                 null
@@ -371,7 +371,7 @@ namespace Onkruiden.Core.Views
                 button.Tag = button.Text.Equals(_currentOnkruid.Naam) ? "juistAntwoord" : "foutAntwoord";
                 // Resets the colour left over from the previous question. The text colour set
                 // after an answer is not reset here.
-                button.BackgroundColor = Color.FromRgb(236, 146, 45);
+                button.BackgroundColor = Constants.OrangeColor;
                 button.IsEnabled = true;
             }
             catch (Exception ex)

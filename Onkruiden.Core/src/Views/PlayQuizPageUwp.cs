@@ -403,7 +403,7 @@ namespace Onkruiden.Core.Views
 
                 // Each question starts with the default orange colour, undoing the green or red
                 // from the previous answer.
-                button.BackgroundColor = Color.FromRgb(236, 146, 45);
+                button.BackgroundColor = Constants.OrangeColor;
                 button.IsEnabled = true;
             }
             catch (Exception ex)

@@ -42,10 +42,9 @@ namespace Onkruiden.Core.Common.Viewcells
 			CellId = item.CellId;
 			Thumbnail.Source = item.Thumbnail;
 			Fav.IsVisible = item.IsFavoriet;
-			// RGB 236,146,45 matches the OrangeColorHex value ec922d.
-			Stack.BackgroundColor = item.Selected ? Color.FromRgb(236, 146, 45) : Color.White;
+			Stack.BackgroundColor = item.Selected ? Constants.OrangeColor : Color.White;
 			// Unselected cells shrink to 0.8 scale over 100 ms; selected ones return to full size.
-			Stack.ScaleTo(item.Selected ? 1.0 : 1.0 - .2, 100, Easing.SpringIn);
+			Stack.ScaleTo(item.Selected ? 1.0 : 0.8, 100, Easing.SpringIn);
 		}
 	}
 }
