@@ -18,26 +18,22 @@ namespace Onkruiden.Core.Queries
         /// </summary>
         public static Afbeelding GetOneByIdWithAfbeelding(int afbeeldingId)
         {
-            var afbeelding = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .Table<Afbeelding>()
                 .Where(a => a.Id == afbeeldingId)
                 .FirstOrDefaultAsync().Result;
-
-            return afbeelding;
         }
 
         public static List<Afbeelding> GetByOnkruidId(int onkruidId)
         {
-            var afbeeldingen = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .Table<Afbeelding>()
                 .Where(a => a.OnkruidId == onkruidId)
                 .ToListAsync().Result;
-
-            return afbeeldingen;
         }
 
         /// <summary>
@@ -46,13 +42,11 @@ namespace Onkruiden.Core.Queries
         /// </summary>
         public static List<Afbeelding> GetAllWithLargeAfbeelding()
         {
-            var afbeeldingen = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .QueryAsync<Afbeelding>("SELECT ABG_ID, AFBEELDING_LARGE, AFBEELDING_SMALL, VOLGNR, TITEL, ITM_ID, AFBEELDINGTYPE FROM MAB_AFBEELDINGEN")
                 .Result;
-
-            return afbeeldingen;
         }
 
         /// <summary>
@@ -61,13 +55,11 @@ namespace Onkruiden.Core.Queries
         /// </summary>
         public static Afbeelding GetOneWithSmallAfbeeldingByOnkruidId(int onkruidId)
         {
-            var afbeelding = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .QueryAsync<Afbeelding>("SELECT ABG_ID, AFBEELDING_SMALL, VOLGNR, TITEL, ITM_ID, AFBEELDINGTYPE FROM MAB_AFBEELDINGEN WHERE ITM_ID = ?", onkruidId)
                 .Result.FirstOrDefault();
-
-            return afbeelding;
         }
     }
 }

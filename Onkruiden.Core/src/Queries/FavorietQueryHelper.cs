@@ -13,14 +13,12 @@ namespace Onkruiden.Core.Queries
         /// </summary>
         public static Favoriet GetOneByOnkruidId(int onkruidId)
         {
-            var favoriet = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetUserDatabaseConnection()
                 .Table<Favoriet>()
                 .Where(a => a.OnkruidId == onkruidId)
                 .FirstOrDefaultAsync().Result;
-
-            return favoriet;
         }
 
         /// <summary>

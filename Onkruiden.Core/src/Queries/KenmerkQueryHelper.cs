@@ -8,14 +8,12 @@ namespace Onkruiden.Core.Queries
     {
         public static Kenmerk GetOneById(int kenmerkId)
         {
-            var kenmerk = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .Table<Kenmerk>()
                 .Where(k => k.Id == kenmerkId)
                 .FirstOrDefaultAsync().Result;
-
-            return kenmerk;
         }
     }
 }

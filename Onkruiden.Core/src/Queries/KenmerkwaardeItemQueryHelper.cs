@@ -20,13 +20,11 @@ namespace Onkruiden.Core.Queries
                         JOIN MAB_KENMERKEN KMK ON KWE.KMK_ID = KMK.KMK_ID
                         WHERE KIM.ITM_ID = ?";
 
-            var onkruidkenmerkwaarden = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .QueryAsync<OnkruidKenmerkwaarde>(query, new object[] { onkruidId })
                 .Result;
-
-            return onkruidkenmerkwaarden;
         }
     }
 }

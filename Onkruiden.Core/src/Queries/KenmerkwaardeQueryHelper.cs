@@ -8,14 +8,12 @@ namespace Onkruiden.Core.Queries
     {
         public static KenmerkWaarde GetOneById(int kenmerkwaardeId)
         {
-            var kenmerkwaarde = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .Table<KenmerkWaarde>()
                 .Where(k => k.Id == kenmerkwaardeId)
                 .FirstOrDefaultAsync().Result;
-
-            return kenmerkwaarde;
         }
     }
 }

@@ -13,14 +13,12 @@ namespace Onkruiden.Core.Queries
         /// </summary>
         public static Onkruid GetOneById(int onkruidId)
         {
-            var onkruid = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .Table<Onkruid>()
                 .Where(o => o.Id == onkruidId)
                 .FirstOrDefaultAsync().Result;
-
-            return onkruid;
         }
 
         public static List<Onkruid> GetAll()

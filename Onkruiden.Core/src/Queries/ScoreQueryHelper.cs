@@ -56,10 +56,7 @@ namespace Onkruiden.Core.Queries
         /// </summary>
         public static int AmountPlayed()
         {
-            var table =
-                DependencyService.Get<ISqliteHelperRalletec>().GetUserDatabaseConnection().Table<Score>().CountAsync().Result;
-
-            return table;
+            return DependencyService.Get<ISqliteHelperRalletec>().GetUserDatabaseConnection().Table<Score>().CountAsync().Result;
         }
     }
 }

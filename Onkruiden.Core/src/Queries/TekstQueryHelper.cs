@@ -13,14 +13,12 @@ namespace Onkruiden.Core.Queries
         /// </summary>
         public static List<Tekst> GetByOnkruidId(int onkruidId)
         {
-            var teksten = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetConnection()
                 .Table<Tekst>()
                 .Where(t => t.OnkruidId == onkruidId)
                 .ToListAsync().Result;
-
-            return teksten;
         }
     }
 }

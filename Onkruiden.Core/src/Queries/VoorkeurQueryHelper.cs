@@ -15,13 +15,11 @@ namespace Onkruiden.Core.Queries
         /// </summary>
         public static Voorkeur Get()
         {
-            var voorkeur = DependencyService
+            return DependencyService
                 .Get<ISqliteHelperRalletec>()
                 .GetUserDatabaseConnection()
                 .Table<Voorkeur>()
                 .FirstOrDefaultAsync().Result;
-
-            return voorkeur;
         }
 
         /// <summary>

@@ -280,57 +280,49 @@ namespace Onkruiden.Core.Views
                 switch (direction)
                 {
                     case SwipeDirection.None:
-                        ContentPage previous1;
                         // Before the first weed a blank page fills the slot.
                         if (!isNotFirst)
                         {
-                            previous1 = new ContentPage();
+                            previous = new ContentPage();
                         }
                         else
                         {
-                            previous1 = new ContentPage { Content = new DetailView<T>(_onkruiden.ElementAt(_currentIndex - 1), this), Title = _currentIndex + " / " + _onkruiden.Count };
+                            previous = new ContentPage { Content = new DetailView<T>(_onkruiden.ElementAt(_currentIndex - 1), this), Title = _currentIndex + " / " + _onkruiden.Count };
                         }
-                        previous = previous1;
                         current = new ContentPage { Content = new DetailView<T>(_onkruiden.ElementAt(_currentIndex), this), Title = (_currentIndex + 1) + " / " + _onkruiden.Count };
-                        ContentPage next1;
                         // After the last weed a blank page fills the slot.
                         if (!isNotLast)
                         {
-                            next1 = new ContentPage();
+                            next = new ContentPage();
                         }
                         else
                         {
-                            next1 = new ContentPage { Content = new DetailView<T>(_onkruiden.ElementAt(_currentIndex + 1), this), Title = (_currentIndex + 2) + " / " + _onkruiden.Count };
+                            next = new ContentPage { Content = new DetailView<T>(_onkruiden.ElementAt(_currentIndex + 1), this), Title = (_currentIndex + 2) + " / " + _onkruiden.Count };
                         }
-                        next = next1;
                         break;
                     case SwipeDirection.Left:
-                        ContentPage previous2;
                         if (!isNotFirst)
                         {
-                            previous2 = new ContentPage();
+                            previous = new ContentPage();
                         }
                         else
                         {
-                            previous2 = new ContentPage { Content = new DetailView<T>(_onkruiden.ElementAt(_currentIndex - 1), this), Title = _currentIndex + " / " + _onkruiden.Count };
+                            previous = new ContentPage { Content = new DetailView<T>(_onkruiden.ElementAt(_currentIndex - 1), this), Title = _currentIndex + " / " + _onkruiden.Count };
                         }
-                        previous = previous2;
                         current = Children[0];
                         next = Children[1];
                         break;
                     case SwipeDirection.Right:
                         previous = Children[1];
                         current = Children[2];
-                        ContentPage next2;
                         if (!isNotLast)
                         {
-                            next2 = new ContentPage();
+                            next = new ContentPage();
                         }
                         else
                         {
-                            next2 = new ContentPage { Content = new DetailView<T>(_onkruiden.ElementAt(_currentIndex + 1), this), Title = (_currentIndex + 2) + " / " + _onkruiden.Count };
+                            next = new ContentPage { Content = new DetailView<T>(_onkruiden.ElementAt(_currentIndex + 1), this), Title = (_currentIndex + 2) + " / " + _onkruiden.Count };
                         }
-                        next = next2;
                         break;
                     default:
                         throw new ArgumentOutOfRangeException("direction", direction, null);

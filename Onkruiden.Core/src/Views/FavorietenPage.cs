@@ -36,11 +36,9 @@ namespace Onkruiden.Core.Views {
 
         protected override void SetList()
         {
-            List<OnkruidListGroup> item;
             // Only the ItemsSource side effect is used; the grouped list returned through out is
             // discarded.
-            GetItemSource(true, out item);
-            item = null;
+            GetItemSource(true, out _);
 
             List = new ListView
             {

@@ -166,7 +166,7 @@ namespace Onkruiden.Core.Views {
 				try {
 					ParentPage = parentPage;
 
-					AllOnkruiden = OnkruidQueryHelper.GetAll();;
+					AllOnkruiden = OnkruidQueryHelper.GetAll();
 					AllAfbeeldingen = AfbeeldingQueryHelper.GetAllWithLargeAfbeelding();
 					// Single throws when an image has no weed with its id or more than one; the
 					// catch below passes that to the parent page.

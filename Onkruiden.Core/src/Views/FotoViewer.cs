@@ -13,12 +13,10 @@ namespace Onkruiden.Core.Views
     {
         public FotoViewer(QMainPage mainpage, string title, Afbeelding afbeelding) : base(mainpage, title)
         {
-            var cf = new PinchPanImage
+            Content = new PinchPanImage
             {
                 Source = ImageSource.FromStream(() => new MemoryStream(afbeelding.AfbeeldingLarge)),
             };
-
-            Content = cf;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Onkruiden.Core.Views
             BackgroundColor = Color.White;
             _mainpage = mainpage;
 
-            var listView = new QListView<MenuListItem>
+            _listView = new QListView<MenuListItem>
             {
                 SeparatorVisibility = SeparatorVisibility.None,
                 ItemsSource = new ObservableCollection<MenuListItem>
@@ -53,8 +53,6 @@ namespace Onkruiden.Core.Views
                     new MenuListItem {Text = TextResources.LblMenuQuiz, Image = "tab_icon_quiz.png", CellId = 5},
                 }
             };
-
-            _listView = listView;
 
             // Android and iOS use MenuCell, which is the type FastCells holds. Other platforms get
             // the UWP cell.
@@ -71,7 +69,7 @@ namespace Onkruiden.Core.Views
             Padding = new Thickness(0, Device.OnPlatform(20, 0, 0), 0, 0);
             Title = TextResources.TtlMenu;
 
-            var thisStackLayout = new StackLayout
+            Content = new StackLayout
             {
                 Padding = new Thickness(0),
                 Spacing = 5,
@@ -84,8 +82,6 @@ namespace Onkruiden.Core.Views
                     _listView
                 }
             };
-
-            Content = thisStackLayout;
         }
         
         /// <summary>

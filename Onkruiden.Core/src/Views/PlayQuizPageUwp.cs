@@ -515,13 +515,11 @@ namespace Onkruiden.Core.Views
             
             // Select is lazy. Each weed's photo is read from its AfbeeldingLarge bytes when the
             // stream is requested, and a random picture is chosen on each request.
-            var images = _onkruiden.Select(onkruid => new AfbeeldingListItem
+            return _onkruiden.Select(onkruid => new AfbeeldingListItem
             {
                 Thumbnail =
                     ImageSource.FromStream(() => new MemoryStream(onkruid.Afbeeldingen[new Random().Next(0, onkruid.Afbeeldingen.Count)].AfbeeldingLarge))
             });
-
-            return images;
         }
     }
 }
