@@ -106,7 +106,7 @@ namespace Onkruiden.Core
             var main = new MainPage();
             // On Android and Windows Mobile the main page is wrapped in a navigation page;
             // everywhere else it is returned bare.
-            if (main.IsInPlatform(DeviceFamily.Android, DeviceFamily.WindowsMobile, DeviceFamily.WindowsMobile))
+            if (main.IsInPlatform(DeviceFamily.Android, DeviceFamily.WindowsMobile))
             {
                 return new QBaseNavigationPage(main);
             }
@@ -121,12 +121,6 @@ namespace Onkruiden.Core
             // The name must be set before QueryHelper copies it below and before the database
             // helper runs.
             QConstants.DatabaseName = "ralletec";
-           
-            // set colors
-            QLabel.QColor = Color.Black;
-            QButton.QBackgroundColor = Constants.OrangeColor;
-            QButton.QTextColor = Color.White;
-            BaseListItem.QColor = Constants.OrangeColor;
 
             QueryHelper.DatabaseName = QConstants.DatabaseName;
 

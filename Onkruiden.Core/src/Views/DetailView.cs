@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Onkruiden.Core.Common;
 using Onkruiden.Core.Common.Controls;
+using Onkruiden.Core.Model.Onkruiden;
 using Quanonor.Mobile.Common.Controls;
 using Xamarin.Forms;
 
@@ -14,14 +16,14 @@ namespace Onkruiden.Core.Views
     /// </summary>
     public class DetailView<T> : ContentView where T : IOnkruidenListPage
     {
-        public Onkruiden.Core.Model.Onkruiden.Onkruid Onkruid;
+        public Onkruid Onkruid;
 
-        public DetailView(Onkruiden.Core.Model.Onkruiden.Onkruid onkruid, DetailPage<T> detailPage)
+        public DetailView(Onkruid onkruid, DetailPage<T> detailPage)
         {
             Onkruid = onkruid;
             // Layout is built off the main thread; only the final assignment to Content is
             // marshalled back to it.
-            System.Threading.Tasks.Task.Run(() =>
+            Task.Run(() =>
             {
                 var dummyLabel = new Label();
 

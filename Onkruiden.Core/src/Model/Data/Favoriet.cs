@@ -1,6 +1,7 @@
 using Quanonor.Mobile.Data;
 using SQLite;
 using Onkruiden.Core.Queries;
+using Onkruiden.Core.Model.Onkruiden;
 
 namespace Onkruiden.Core.Model.Data
 {
@@ -18,6 +19,6 @@ namespace Onkruiden.Core.Model.Data
         /// <summary>
         /// Not cached: every read runs a fresh lookup by OnkruidId.
         /// </summary>
-        public global::Onkruiden.Core.Model.Onkruiden.Onkruid Onkruid { get { return OnkruidQueryHelper.GetOneById(this.OnkruidId); } }
+        public Onkruid Onkruid { get { return OnkruidQueryHelper.GetOneById(this.OnkruidId); } }
     }
 }
